@@ -1,0 +1,13 @@
+namespace Code.Audio
+{
+    /// <summary>
+    /// Unknown is 0, the default value for an unset config.
+    /// </summary>
+    public enum SfxTypeId
+    {
+        Unknown,
+        Merge,
+        DestructionStone,
+        SummonHero
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Code.Gameplay.Holder.Behaviours
+{
+    public class VisualCardsHandler : MonoBehaviour
+    {
+    }
+}

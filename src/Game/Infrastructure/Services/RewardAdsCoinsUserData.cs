@@ -1,0 +1,16 @@
+using System;
+using Zenject;
+
+namespace Game.Infrastructure.Services
+{
+
+    /// <summary>
+    /// Saved inside the user data JSON. The field name is the JSON key, so renaming it drops saved
+    /// values.
+    /// </summary>
+    [Serializable]
+    public class RewardAdsCoinsUserData
+    {
+        public int NumberDayOfYearLastCollected;
+    }
+}
