@@ -3,7 +3,6 @@ using Code.Gameplay.Cards.Services;
 using Code.Gameplay.Holder.Behaviours;
 using Code.Gameplay.Placement;
 using Code.Gameplay.Windows;
-using Code.Infrastructure.StateMachine.Common;
 using Game.Infrastructure.StateMachine;
 using UnityEngine;
 using Zenject;

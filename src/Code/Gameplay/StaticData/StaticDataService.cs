@@ -64,6 +64,10 @@ namespace Code.Gameplay.StaticData
 
         public LevelsConfig GetLevelsConfig() => _levelsConfig;
 
+        public int MaxLevel() => _levelsConfig.Levels.Count;
+
+        public float ExperienceForLevel(int level) => _levelsConfig.Levels.Find(a => a.NumberLevel == level).TargetScore;
+
         public AnimationCardConfig GetAnimationCardConfig() => _animationCardConfig;
 
         public CardHolderConfig GetCardHolderConfig() => _cardHolderConfig;

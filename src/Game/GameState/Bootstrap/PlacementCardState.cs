@@ -29,6 +29,7 @@ namespace Game.GameState.Bootstrap
         {
             // The performer is attached before Perform, so the draw action has a handler.
             _gameActionService.AttachPerformer<DrawPlayingHandPerformer>();
+            _gameActionService.AttachPerformer<Code.Gameplay.Placement.PlacementCardPerformer>();
             _gameActionService.Perform(new DrawPlayingHandAction(5));
             _gameplayProvider.GetStationPlane().Show();
         }

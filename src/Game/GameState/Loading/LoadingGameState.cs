@@ -40,6 +40,7 @@ namespace Game.GameState.Loading
             // The task list is emptied on every entry, so tasks from an earlier load never rerun.
             _tasks.Clear();
             _audioService.Init();
+            _startLoadCoroutine = _coroutineRunner.StartCoroutine(LoadAll(null));
         }
         
         private IEnumerator LoadAll(Action<float> progress)
@@ -131,16 +132,6 @@ namespace Game.GameState.Loading
         public void Exit()
         {
         }
-    }
-
-    // Задачи
-    public interface ILoadingTask
-    {
-        string Name { get; }
-        bool IsCritical { get; }
-        bool IsSuccessful { get; }
-        string ErrorMessage { get; }
-        IEnumerator Execute(Action<float> progress);
     }
 
     /// <summary>

@@ -1,0 +1,6 @@
+namespace Code.Gameplay.Cards.Systems
+{
+    public interface IPlayingCardPointerUpSystem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Code.Gameplay.Holder.Systems
+{
+    public interface ISetUnderPointerCardHolderSystem
+    {
+    }
+}
