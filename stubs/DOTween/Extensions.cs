@@ -1,6 +1,6 @@
 // Stand-in for DOTween's DOTween class and its tween extensions (DG.Tweening.DOTween,
-// TweenSettingsExtensions, TweenExtensions): Sequence, To, SetEase, SetLoops, OnComplete, Kill,
-// IsActive, IsComplete. WaitForCompletion is on Tween itself (see Tween.cs).
+// TweenSettingsExtensions, TweenExtensions): Sequence, To, SetEase, SetLoops, OnComplete, Kill.
+// WaitForCompletion is on Tween itself (see Tween.cs).
 using UnityEngine;
 
 namespace DG.Tweening
@@ -67,9 +67,5 @@ namespace DG.Tweening
     {
         /// <summary>Stops the tween at once without OnComplete; complete: true first jumps to the end.</summary>
         public static void Kill(this Tween t, bool complete = false) => t?.KillNow(complete);
-
-        public static bool IsActive(this Tween t) => t != null && !t._killed;
-
-        public static bool IsComplete(this Tween t) => t != null && t._complete;
     }
 }

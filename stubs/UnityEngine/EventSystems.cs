@@ -43,10 +43,7 @@ namespace UnityEngine.EventSystems
         public GameObject pointerDrag { get; set; }
         public bool dragging { get; set; }
         public bool eligibleForClick { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         /// <summary>The objects the pointer has entered, the hit and its parents.</summary>
         public List<GameObject> hovered { get; } = new List<GameObject>();
     }
@@ -54,12 +51,8 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
         public int index;
         public Vector2 screenPosition;
-
-        public bool isValid => gameObject != null;
-        public override string ToString() => $"Name: {gameObject}, index: {index}, screenPosition: {screenPosition}";
     }
 
     public static class ExecuteEvents
@@ -149,7 +142,6 @@ namespace UnityEngine.EventSystems
         private readonly List<RaycastResult> _hits = new List<RaycastResult>();
         private PointerEventData _pointer;
         private GameObject _pressedClickHandler;
-        private GameObject _lastPress;
 
         /// <summary>The most recently enabled event system that is still enabled.</summary>
         public static EventSystem current
@@ -269,7 +261,6 @@ namespace UnityEngine.EventSystems
         private void Press(PointerEventData p, GameObject hit)
         {
             p.pressPosition = p.position;
-            p.pointerPressRaycast = p.pointerCurrentRaycast;
             p.eligibleForClick = true;
             p.dragging = false;
             p.delta = Vector2.zero;
@@ -277,8 +268,6 @@ namespace UnityEngine.EventSystems
             _pressedClickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit);
             if (pressed == null)
                 pressed = _pressedClickHandler;
-            p.clickCount = pressed != null && pressed == _lastPress && Time.unscaledTime - p.clickTime < 0.3f ? p.clickCount + 1 : 1;
-            p.clickTime = Time.unscaledTime;
             p.pointerPress = pressed;
             p.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(hit);
             if (p.pointerDrag != null)
@@ -311,7 +300,6 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.endDragHandler);
             }
             p.eligibleForClick = false;
-            _lastPress = p.pointerPress;
             p.pointerPress = null;
             p.pointerDrag = null;
             p.dragging = false;

@@ -45,19 +45,7 @@ namespace UnityEngine
         public Transform GetChild(int index) => _children[index];
         public int GetSiblingIndex() => _parent == null ? SceneRegistry.Roots.IndexOf(gameObject) : _parent._children.IndexOf(this);
 
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null)
-                return;
-            _parent._children.Remove(this);
-            _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         public void Translate(Vector3 translation) => _localPosition += localRotation * translation;
-
-        public Transform Find(string childName) => _children.Find(c => c.name == childName);
 
         /// <summary>Keeps the world position unless told otherwise, as Unity does.</summary>
         public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -116,8 +104,6 @@ namespace UnityEngine
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
 
         internal override void CopyFrom(Transform other)
         {

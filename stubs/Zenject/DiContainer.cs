@@ -70,8 +70,6 @@ namespace Zenject
             return this;
         }
 
-        public BindingBuilder AsTransient() => this;
-
         public BindingBuilder NonLazy()
         {
             Lazy = false;
@@ -112,8 +110,6 @@ namespace Zenject
         public DiContainer(DiContainer parent = null) => _parent = parent;
 
         public BindingBuilder Bind<TContract>() => Add(new[] { typeof(TContract) }, typeof(TContract));
-
-        public BindingBuilder BindInterfacesTo<T>() => BindInterfacesTo(typeof(T));
 
         public BindingBuilder BindInterfacesTo(Type type) => Add(type.GetInterfaces(), type);
 
