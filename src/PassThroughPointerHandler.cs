@@ -17,6 +17,7 @@ public class PassThroughPointerHandler : MonoBehaviour
     private bool isDragging = false;
     private GameObject draggedObject = null;
     private GameObject lastEnteredObject = null;
+    private Vector2 pressPosition;
 
     private Vector2 lastScrollDelta;
     
@@ -77,8 +78,9 @@ public class PassThroughPointerHandler : MonoBehaviour
             lastScrollDelta = scrollDelta;
         }
 
-        // Runs every frame after the button and scroll handling, independent of input.
-        ProcessPointerEnterExit(pointerData, filteredResults);
+        // Runs every frame after the button and scroll handling, independent of input, on this
+        // frame's hits, so leaving every object for empty space sends exit.
+        ProcessPointerEnterExit(pointerData, results);
     }
 
     /// <summary>
@@ -107,6 +109,7 @@ public class PassThroughPointerHandler : MonoBehaviour
     /// </summary>
     private void ProcessPointerDown(PointerEventData pointerData, List<RaycastResult> results)
     {
+        pressPosition = pointerData.position;
         if (results.Count > 0)
         {
             foreach (RaycastResult result in results)
@@ -162,12 +165,13 @@ public class PassThroughPointerHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Click is sent only when no drag is in progress, so releasing after a drag never counts as a
-    /// click.
+    /// Click is sent unless a drag is in progress and the pointer has moved past the drag threshold
+    /// since the press, so releasing after a drag never counts as a click.
     /// </summary>
     private void ProcessPointerUp(PointerEventData pointerData, List<RaycastResult> results)
     {
         HashSet<GameObject> processedObjects = new HashSet<GameObject>();
+        bool moved = Vector2.Distance(pressPosition, pointerData.position) > EventSystem.current.pixelDragThreshold;
         
         foreach (RaycastResult result in results)
         {
@@ -178,7 +182,7 @@ public class PassThroughPointerHandler : MonoBehaviour
                     ExecuteEvents.Execute(result.gameObject, pointerData, ExecuteEvents.pointerUpHandler);
                 }
                 
-                if (!isDragging && result.gameObject.GetComponent<IPointerClickHandler>() != null)
+                if (!(isDragging && moved) && result.gameObject.GetComponent<IPointerClickHandler>() != null)
                 {
                     ExecuteEvents.Execute(result.gameObject, pointerData, ExecuteEvents.pointerClickHandler);
                     if (enableLogging)
@@ -198,8 +202,8 @@ public class PassThroughPointerHandler : MonoBehaviour
                 Debug.Log($"EndDrag process, results: {results.Count}");
             }
             
-            // Objects that already got pointer-up this frame are skipped, so drop only reaches
-            // hits not handled in the first loop.
+            // Pointer-up marked every hit, so the set starts anew: each hit gets one drop.
+            processedObjects.Clear();
             foreach (RaycastResult result in results)
             {
                 if (!processedObjects.Contains(result.gameObject) && 
@@ -270,9 +274,8 @@ public class PassThroughPointerHandler : MonoBehaviour
         
         if (lastEnteredObject != null && lastEnteredObject != topObject)
         {
-            // The loop sends the same event once per exit handler component, so an object with two
-            // such components gets it twice.
-            foreach (var exitHandler in lastEnteredObject.GetComponents<IPointerExitHandler>())
+            // Execute reaches every exit handler component of the object at once.
+            if (lastEnteredObject.GetComponent<IPointerExitHandler>() != null)
             {
                 ExecuteEvents.Execute(lastEnteredObject, pointerData, ExecuteEvents.pointerExitHandler);
                 if (enableLogging)
@@ -284,7 +287,7 @@ public class PassThroughPointerHandler : MonoBehaviour
 
         if (topObject != null && topObject != lastEnteredObject)
         {
-            foreach (var enterHandler in topObject.GetComponents<IPointerEnterHandler>())
+            if (topObject.GetComponent<IPointerEnterHandler>() != null)
             {
                 ExecuteEvents.Execute(topObject, pointerData, ExecuteEvents.pointerEnterHandler);
                 if (enableLogging)

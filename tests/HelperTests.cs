@@ -24,13 +24,21 @@ namespace Tests
     public class HelperTests : GameTest
     {
         /// <summary>Counts the pointer events that reach its object.</summary>
-        private class Recorder : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IScrollHandler
+        private class Recorder : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IScrollHandler, IDropHandler, IPointerExitHandler
         {
-            public int Downs, Ups, Clicks, Scrolls;
+            public int Downs, Ups, Clicks, Scrolls, Drops, Exits;
             public void OnPointerDown(PointerEventData eventData) => Downs++;
             public void OnPointerUp(PointerEventData eventData) => Ups++;
             public void OnPointerClick(PointerEventData eventData) => Clicks++;
             public void OnScroll(PointerEventData eventData) => Scrolls += eventData.scrollDelta != Vector2.zero ? 1 : 0;
+            public void OnDrop(PointerEventData eventData) => Drops++;
+            public void OnPointerExit(PointerEventData eventData) => Exits++;
+        }
+
+        /// <summary>Begins a drag, as a scroll view does.</summary>
+        private class Dragger : MonoBehaviour, IBeginDragHandler
+        {
+            public void OnBeginDrag(PointerEventData eventData) { }
         }
 
         private class Storage : StorageBase<string>
@@ -38,10 +46,10 @@ namespace Tests
             public Storage(params string[] items) => _items = items.ToList();
         }
 
-        private static Recorder Target(string name)
+        private static Recorder Target(string name, float x = 100, float y = 100)
         {
             var rect = new GameObject(name).AddComponent<RectTransform>();
-            rect.anchoredPosition = new Vector2(100, 100);
+            rect.anchoredPosition = new Vector2(x, y);
             rect.sizeDelta = new Vector2(200, 200);
             rect.gameObject.AddComponent<Image>();
             return rect.gameObject.AddComponent<Recorder>();
@@ -94,6 +102,27 @@ namespace Tests
             Host.Frame();
 
             Assert.Equal((2, 1), (front.Scrolls, back.Scrolls));
+        }
+
+        [Fact]
+        public void PassThroughClicksUnlessMovedDropsAfterADragAndExitsForEmptySpace()
+        {
+            var events = new GameObject("EventSystem");
+            events.SetActive(false);
+            EventSystem.current = events.AddComponent<EventSystem>();
+            Target("ScrollView").gameObject.AddComponent<Dragger>();
+            Recorder button = Target("Button");
+            Recorder bin = Target("Bin", 500, 500);
+            new GameObject("PassThrough").AddComponent<PassThroughPointerHandler>();
+
+            Host.Click(new Vector2(100, 100));
+            Assert.Equal(1, button.Clicks);
+            Host.Drag(new Vector2(100, 100), new Vector2(500, 500));
+            Assert.Equal((1, 0), (bin.Drops, bin.Clicks));
+            Input.mousePosition = new Vector2(900, 900);
+            Host.Frame();
+
+            Assert.Equal(1, bin.Exits);
         }
 
         [Fact]

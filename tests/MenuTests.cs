@@ -125,13 +125,16 @@ namespace Tests
         }
 
         [Fact]
-        public void MessageWindowShowsItsTextAndCloses()
+        public void EachMessageWindowShowsItsTextAndTheFrontOneClosesFirst()
         {
             Boot();
             var windows = Resolve<IWindowService>();
 
             windows.ShowMessageWindow("Not enough coins");
+            windows.ShowMessageWindow("Not all passengers");
             Host.Frame();
+            Assert.Equal("Not all passengers", Text("MessageText"));
+            Host.Click("CloseButton");
             Assert.Equal("Not enough coins", Text("MessageText"));
             Host.Click("CloseButton");
 

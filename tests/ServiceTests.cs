@@ -1,11 +1,15 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Code.Gameplay.CalculateScore;
+using Code.Gameplay.Cards;
 using Code.Gameplay.Cards.Behaviours;
 using Code.Gameplay.Holder.Behaviours;
 using Code.Infrastructure.Loading;
 using Game.Extensions;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Zenject;
 
 namespace Tests
 {
@@ -49,6 +53,25 @@ namespace Tests
             Assert.False(holder.IsEmpty());
             holder.UnregisterCard(second);
             Assert.True(holder.IsEmpty());
+        }
+
+        [Fact]
+        public void AShortClickSelectsACardBuiltWithoutAVisual()
+        {
+            Boot();
+            var rect = new GameObject("Card").AddComponent<RectTransform>();
+            rect.anchoredPosition = new Vector2(200, 200);
+            rect.sizeDelta = new Vector2(100, 100);
+            rect.gameObject.AddComponent<Image>();
+            Card card = rect.gameObject.AddComponent<Card>();
+            typeof(Card).GetField("instantiateVisual", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(card, false);
+            ProjectContext.Instance.Container.Inject(card);
+            card.Init(new PlayingCardData(1, 1, 1), null);
+
+            Host.Click(new Vector2(200, 200));
+
+            Assert.True(card.selected);
+            Assert.Equal(new Vector3(200, 250, 0), card.transform.localPosition);
         }
 
         [Fact]

@@ -35,6 +35,7 @@ namespace Crystal
             {
                 Debug.LogError("Cannot apply cutout - no RectTransform found on " + name);
                 Destroy(gameObject);
+                return;
             }
 
             ApplyCutout();

@@ -137,6 +137,8 @@ namespace UnityEngine.EventSystems
         /// <summary>Moved this far from the press, in pixels, the pointer starts a drag.</summary>
         public const float DragThreshold = 10f;
 
+        public int pixelDragThreshold => (int)DragThreshold;
+
         private static readonly List<EventSystem> _enabled = new List<EventSystem>();
         private static EventSystem _current;
         private readonly List<RaycastResult> _hits = new List<RaycastResult>();

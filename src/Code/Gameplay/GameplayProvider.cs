@@ -65,9 +65,17 @@ namespace Code.Gameplay
         /// </summary>
         public void OnPointerUpCard(Card card) => PointerUpCard?.Invoke(card);
 
-        public void SetHandDraggableCard(Card card) => _handDraggableCard = card;
+        public void SetHandDraggableCard(Card card)
+        {
+            _handDraggableCard = card;
+            HandDraggableCardChanged?.Invoke(card);
+        }
 
-        public void ClearHandDraggableCard() => _handDraggableCard = null;
+        public void ClearHandDraggableCard()
+        {
+            _handDraggableCard = null;
+            HandDraggableCardChanged?.Invoke(null);
+        }
 
         public CardHolder GetPlayingCardHolder() => _playingCardHolder;
 

@@ -32,9 +32,10 @@ namespace Code.Gameplay.Windows
 
         public void Close(WindowId windowId)
         {
-            BaseWindow window = _openedWindows.Find(x => x.Id == windowId);
+            BaseWindow window = _openedWindows.FindLast(x => x.Id == windowId);
             // A window with this id must have been opened through Open, otherwise window is null
-            // here. Destruction waits DelayClose seconds, but the entry is removed at once.
+            // here. With several open, the newest, the one in front, closes. Destruction waits
+            // DelayClose seconds, but the entry is removed at once.
             UnityEngine.Object.Destroy(window.gameObject, window.DelayClose);
             _openedWindows.Remove(window);
         }
@@ -55,10 +56,10 @@ namespace Code.Gameplay.Windows
 
         public void ShowMessageWindow(string message)
         {
-            // The lookup returns the first tracked message window, so with one already open the
-            // text goes to the older window.
+            // Open tracks the new window last, so the text goes to it even with an older message
+            // window still open.
             Open(WindowId.Message);
-            if (Get(WindowId.Message) is MessageWindow messageWindow)
+            if (_openedWindows[^1] is MessageWindow messageWindow)
             {
                 messageWindow.Construct(this);
                 messageWindow.SetMessage(message);

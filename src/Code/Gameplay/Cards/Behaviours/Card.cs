@@ -115,8 +115,8 @@ namespace Code.Gameplay.Cards.Behaviours
             Slot = transform.parent;
             imageComponent = GetComponent<Image>();
 
-            // With visual instantiation off, cardVisual stays null, and the score and joker
-            // animations then return null.
+            // With visual instantiation off, cardVisual stays null, the score and joker
+            // animations then return null, and a selection moves along the card's own up.
             if (instantiateVisual == false) return;
             visualHandler = visualCardsHandler;
             
@@ -234,7 +234,7 @@ namespace Code.Gameplay.Cards.Behaviours
             selected = !selected;
             SelectEvent.Invoke(this, selected);
             if (selected)
-                transform.localPosition += cardVisual.transform.up * selectionOffset;
+                transform.localPosition += (cardVisual != null ? cardVisual.transform.up : transform.up) * selectionOffset;
             else
                 transform.localPosition = Vector3.zero;
         }
