@@ -9,8 +9,8 @@ using UnityEngine.EventSystems;
 public class PassThroughPointerHandler : MonoBehaviour
 {
     /// <summary>
-    /// Holds the last non-empty raycast hit list, so when the cursor is over nothing, events still
-    /// go to the objects hit before.
+    /// Holds the last non-empty raycast hit list, so when the cursor is over nothing, button and
+    /// scroll events still go to the objects hit before.
     /// </summary>
     private List<RaycastResult> filteredResults = new List<RaycastResult>();
     
