@@ -173,8 +173,8 @@ namespace Code.Gameplay.StaticData
 
         public MusicConfig GetMusicConfig(MusicTypeId id)
         {
-            if (_musicConfigById.TryGetValue(id, out var sfx))
-                return sfx;
+            if (_musicConfigById.TryGetValue(id, out var musicConfig))
+                return musicConfig;
 
             throw new Exception($"Music {id} was not found");
         }

@@ -6,6 +6,6 @@ namespace Game.Infrastructure.StateMachine
     /// </summary>
     public interface IGameStatePayload<in TPayload> : IGameStateExitable
     {
-        void Enter(TPayload gameplayFeature);
+        void Enter(TPayload payload);
     }
 }

@@ -32,7 +32,7 @@ namespace Code.Gameplay.Levels.Behaviours
             _levelService.NumberLevelChanged += OnNumberLevelChanged;
         }
 
-        private void OnNumberLevelChanged(int a)
+        private void OnNumberLevelChanged(int numberLevel)
         {
             UpdateInfoLevel();
         }
