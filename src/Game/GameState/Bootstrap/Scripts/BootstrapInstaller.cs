@@ -5,7 +5,6 @@ using Code.Gameplay.Cards.Factory;
 using Code.Gameplay.Cards.Services;
 using Code.Gameplay.Cards.Systems;
 using Code.Gameplay.Coins;
-using Code.Gameplay.CalculateScore;
 using Code.Gameplay.DrawHand;
 using Code.Gameplay.Enemy.Performers;
 using Code.Gameplay.Enemy.Systems;
@@ -32,7 +31,6 @@ using Zenject;
 using Code.Gameplay.Actions;
 using Code.Infrastructure;
 using Code.Gameplay.Common.Random;
-using Code.Gameplay.Jokers;
 using Code.Gameplay.StaticData;
 using Game.GameState.Loading;
 using Game.Extensions;
@@ -173,12 +171,12 @@ namespace Game.GameState.Bootstrap.Scripts
         {
             // Instantiated at bind time, so the prefab must be assigned or installation fails
             // here.
-            var prefab = Container.InstantiatePrefabForComponent<GlobalAudioHolder>(_globalAudioPrefab, Vector3.zero, Quaternion.identity, null);
+            var globalAudioHolder = Container.InstantiatePrefabForComponent<GlobalAudioHolder>(_globalAudioPrefab, Vector3.zero, Quaternion.identity, null);
             // Keeps the audio sources alive across scene loads, since AudioService holds
             // references to them.
-            DontDestroyOnLoad(prefab.gameObject);
+            DontDestroyOnLoad(globalAudioHolder.gameObject);
             // The AudioSource order matters: sfx first, then music, as AudioService takes them.
-            Container.Bind<IAudioService>().To<AudioService>().AsSingle().WithArguments(prefab.SfxSource, prefab.MusicSource);
+            Container.Bind<IAudioService>().To<AudioService>().AsSingle().WithArguments(globalAudioHolder.SfxSource, globalAudioHolder.MusicSource);
         }
 
         private void BindUiFactory()
