@@ -28,7 +28,7 @@ namespace Code.Gameplay.Levels
         /// <summary>
         /// Returns null when no level matches; callers treat that as the end of the journey.
         /// </summary>
-        public LevelData GetCurrentLevelData() => _staticDataService.GetLevelsConfig().Levels.Find(a => a.NumberLevel == _numberLevel)!;
+        public LevelData GetCurrentLevelData() => _staticDataService.GetLevelsConfig().Levels.Find(a => a.NumberLevel == _numberLevel);
 
         public event Action<int> NumberLevelChanged;
 

@@ -158,7 +158,7 @@ namespace Game.GameState.Loading
 
         public IEnumerator Execute(Action<float> progress)
         {
-            var thrownException = (Exception)null;
+            Exception thrownException = null;
             IEnumerator enumerator = null;
 
             // A yield cannot sit inside a try with a catch. Each step is therefore caught
