@@ -1,5 +1,6 @@
 using Code.Gameplay.StaticData;
 using Code.Infrastructure.Loading;
+using Game.Extensions;
 using Game.GameState.MainMenu;
 using Game.Infrastructure.Services;
 using Game.Infrastructure.Services.Translate;
@@ -40,7 +41,7 @@ namespace Game.GameState.Bootstrap
             _translateService.Init();
             // MainMenuState is entered only after the scene has loaded, when the play button
             // exists.
-            _sceneLoader.LoadScene("MainMenu", _gameStateMachine.Enter<MainMenu.MainMenuState>);
+            _sceneLoader.LoadScene(SceneNames.MainMenu, _gameStateMachine.Enter<MainMenu.MainMenuState>);
         }
 
         public void Exit()

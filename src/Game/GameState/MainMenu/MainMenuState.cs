@@ -1,5 +1,6 @@
 using Code.Infrastructure.Loading;
 using Code.MainMenu;
+using Game.Extensions;
 using Game.GameState.Bootstrap;
 using Game.Infrastructure.StateMachine;
 
@@ -36,7 +37,7 @@ namespace Game.GameState.MainMenu
         private void OnClickButtonPlay()
         { 
             // The state changes in the load callback, after the scene and its providers exist.
-            _sceneLoader.LoadScene("Gameplay", () =>
+            _sceneLoader.LoadScene(SceneNames.Gameplay, () =>
             {
                 _gameStateMachine.Enter<InitGameplayState>();
             });
