@@ -417,7 +417,7 @@ namespace Code.Gameplay.Cards.Behaviours
 
             sequence.Append(visualTransform
                 .DOScale(highlightScale, 0.1f)
-                .SetEase(Ease.OutBack, MaxPitch));
+                .SetEase(Ease.OutBack, 1.5f));
 
             sequence.Join(visualTransform
                 .DOShakePosition(0.2f, JokerShakeStrength, JokerShakeVibrato, 90f, false, true, ShakeRandomnessMode.Harmonic));
